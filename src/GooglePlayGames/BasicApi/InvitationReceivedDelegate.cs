@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi
+{
+    using GooglePlayGames.BasicApi;
+    using GooglePlayGames.BasicApi.Multiplayer;
+
+    public delegate void InvitationReceivedDelegate(
+        Invitation invitation,
+        bool shouldAutoAccept);
+}
