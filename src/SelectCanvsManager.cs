@@ -144,8 +144,10 @@ public class SelectCanvsManager : MonoBehaviour
                 //버튼을 조정
                 if (number >= length)
                 {
-                    // Slots past the last stage are hidden, and nothing else about them is set up.
-                    button.gameObject.SetActive(false);
+                    // Slots past the last stage are hidden (with fewer than 20 stages they were never
+                    // created), and nothing else about them is set up.
+                    if (button != null)
+                        button.gameObject.SetActive(false);
                     continue;
                 }
                 else
