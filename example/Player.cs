@@ -63,21 +63,20 @@ public static class Player
         return true;
     }
 
-    /// <summary>As the player's event system, the press is read in a frame after the scene's Starts.</summary>
+    /// <summary>As the player's event system, the press is read in a frame after the scene's Starts
+    /// and goes to the topmost such button (the one made last).</summary>
     static void Click(string name)
     {
         Engine.Step();
+        Button _hit = null;
         foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
         {
             Text _label = b.GetComponentInChildren<Text>();
-            if (Shown(b) && (b.name == name || (_label != null && _label.text == name)))
-            {
-                b.onClick.Invoke();
-                Engine.Step();
-                return;
-            }
+            if (Shown(b) && (b.name == name || (_label != null && _label.text == name))) _hit = b;
         }
-        Console.WriteLine("no button " + name + " here");
+        if (_hit == null) { Console.WriteLine("no button " + name + " here"); return; }
+        _hit.onClick.Invoke();
+        Engine.Step();
     }
 
     /// <summary>Every shown Text, then a map of the camera's view, one character a cell.</summary>

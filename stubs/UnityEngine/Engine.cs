@@ -37,8 +37,8 @@ namespace UnityEngine
             Input.SetPointer(Vector3.zero, false); Input.BeginFrame();
         }
 
-        /// <summary>Resets, then loads the scene at once, as the player loads its first scene.</summary>
-        public static void LoadFirstScene(string name) { Reset(); LoadNow(name); }
+        /// <summary>Resets, reads PlayerPrefs again and loads the scene at once, as the player starts.</summary>
+        public static void LoadFirstScene(string name) { Reset(); PlayerPrefs.Reload(); LoadNow(name); }
 
         /// <summary>A prefab: an object that belongs to no scene, gets no messages and is not drawn.</summary>
         public static GameObject Prefab(string name)

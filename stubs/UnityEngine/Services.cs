@@ -37,7 +37,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept in a file under Application.persistentDataPath: read on first use, written on Save.</summary>
+    /// <summary>Kept in a file under Application.persistentDataPath: read at start, written on Save.</summary>
     public static class PlayerPrefs
     {
         class Store { public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>(); public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>(); }
@@ -62,6 +62,8 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Data.Ints[key] = value; }
         public static string GetString(string key, string defaultValue = "") { string v; return Data.Strings.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Data.Strings[key] = value; }
+        /// <summary>Read again from the file on next use, as at a start.</summary>
+        internal static void Reload() { sPath = null; }
         public static void Save()
         {
             Store _data = Data;
