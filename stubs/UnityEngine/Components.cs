@@ -38,14 +38,11 @@ namespace UnityEngine
     {
         Vector3[] mPositions = new Vector3[0];
         public int numPositions { get { return mPositions.Length; } set { System.Array.Resize(ref mPositions, value); } }
-        public int positionCount { get { return mPositions.Length; } }
         public void SetPositions(Vector3[] positions) { for (int i = 0; i < mPositions.Length && i < positions.Length; i++) mPositions[i] = positions[i]; }
-        public Vector3 GetPosition(int index) { return mPositions[index]; }
     }
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         /// <summary>The first enabled camera on an active object of a loaded scene.</summary>
@@ -86,8 +83,6 @@ namespace UnityEngine
         public bool mute, loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class Canvas : Behaviour { }

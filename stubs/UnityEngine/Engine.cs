@@ -313,7 +313,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(Engine.SceneData data) { mData = data; }
         public string name { get { return mData == null ? null : mData.name; } }
         public bool isLoaded { get { return mData != null && mData.loaded; } }
-        public bool IsValid() { return mData != null; }
         public GameObject[] GetRootGameObjects()
         {
             List<GameObject> _roots = new List<GameObject>();
