@@ -33,8 +33,8 @@ public static class Player
         switch (_w[0])
         {
             case "click": Click(_arg); break;
-            case "press": Pointer(_w, true); break;
-            case "move": Pointer(_w, true); break;
+            case "press":
+            case "move": Input.SetPointer(new Vector3(Number(_w[1]), Number(_w[2]), 0), true); Engine.Step(); break;
             case "release": Input.SetPointer(Input.mousePosition, false); Engine.Step(); break;
             case "wait": Engine.Run(Number(_w[1])); break;
             case "screen": Console.Write(Screen_()); break;
@@ -45,12 +45,6 @@ public static class Player
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-
-    static void Pointer(string[] w, bool pressed)
-    {
-        Input.SetPointer(new Vector3(Number(w[1]), Number(w[2]), 0), pressed);
-        Engine.Step();
-    }
 
     /// <summary>A button is shown when it is active and no canvas above it is disabled.</summary>
     static bool Shown(Component c)

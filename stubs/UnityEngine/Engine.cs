@@ -286,10 +286,7 @@ namespace UnityEngine
             try { _build(); } finally { sBuilding = _prev; }
             _s.loaded = true;
             Scenes.Add(_s);
-            foreach (GameObject go in Objects.ToArray())
-                if (go.SceneData == _s && IsLive(go))
-                    foreach (Component c in go.mComponents.ToArray())
-                        if (c is MonoBehaviour mb && !mb.mAwoken && !mb.mDestroyed && IsLive(go)) { mb.mAwoken = true; Call(mb, "Awake"); }
+            foreach (GameObject go in new Scene(_s).GetRootGameObjects()) AwakeTree(go);
         }
 
         internal static void Unload(SceneData s)
