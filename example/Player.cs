@@ -73,12 +73,16 @@ public static class Player
         Engine.Step();
     }
 
-    /// <summary>Every shown Text, then a map of the camera's view, one character a cell.</summary>
+    /// <summary>Every shown Text and sprite Image, then a map of the camera's view, one character a cell.</summary>
     public static string Screen_()
     {
         StringBuilder _out = new StringBuilder();
-        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-            if (t.enabled && Shown(t) && t.text != "") _out.AppendLine(t.name + ": " + t.text.Replace("\n", " "));
+        foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
+        {
+            if (!g.enabled || !Shown(g)) continue;
+            if (g is Text t && t.text != "") _out.AppendLine(t.name + ": " + t.text.Replace("\n", " "));
+            if (g is Image i && i.sprite != null) _out.AppendLine(i.name + ": " + i.sprite.name);
+        }
         Camera _camera = Camera.main;
         if (_camera == null) return _out.ToString();
 

@@ -15,6 +15,8 @@ public class MainSceneManager : MonoBehaviour
     {
         MainSceneMenuCanvasManager.HighScore(SuperScene.GetHighScore());
         MainSceneMenuCanvasManager.Version(Application.version);
+        if (!SuperScene.IsThereSavedGame())
+            MainSceneMenuCanvasManager.Get.Continue_Btn.gameObject.SetActive(false);
         // Called from Start, after the menu canvas has set its static instance in Awake.
         GoogleAdmob.Get.ShowBannerAd();
     }

@@ -513,14 +513,15 @@ public class SuperScene : MonoBehaviour
 
         PlayerPrefs.SetInt("Mod", (int)_mod);
 
-        // Level fields are written only in TARGET_ELIMINATE mode; in other modes values from an
-        // earlier save stay in PlayerPrefs.
+        // Level fields are written only in TARGET_ELIMINATE mode; other modes clear the level name,
+        // so a continued game loads no level.
         if (_mod == GameDealer.MOD.TARGET_ELIMINATE)
         {
             PlayerPrefs.SetString("LvInfo_Name", _mylvInfo.GetLvInfo.GetName);
             PlayerPrefs.SetInt("LvInfo_CurPoint", _mylvInfo.GetCurPoint);
             PlayerPrefs.SetInt("LvInfo_CurTurn", _mylvInfo.GetTurn);
         }
+        else PlayerPrefs.SetString("LvInfo_Name", string.Empty);
     }
     public static void LoadPlayerInfo(out int _curTeterimoShape, out int _curTetrimoRotation, out Block.TYPE[] _curTetrimoBlockTypes
     , out int[] _nextTetrimoShape, out int[] _nextTetrimoRotation, out Block.TYPE[][] _nextTetrimoBlockTypes

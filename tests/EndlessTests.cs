@@ -116,6 +116,23 @@ public class EndlessTests : GameTest
         Assert.Contains("Ads: show interstitial", TakeLog());
     }
 
+    [Fact]
+    public void ContinuedEndlessGameOverAStageSaveIsReseededWhenEmptied()
+    {
+        // An endless save left over a stage save's level; the O piece completes the bottom 3x3.
+        Save(0, 0, 0, 0, (-1, -9, 1), (0, -9, 1), (1, -9, 1), (-1, -8, 1), (-1, -7, 1));
+        PlayerPrefs.SetString("LvInfo_Name", LvInfoManager.GetStageNameByIndex(0));
+        Start();
+        Run("click Continue", "wait 0.5");
+        PlayerPrefs.Save();
+        Engine.Reset();
+        Start();
+        Run("click Continue", "wait 0.5");
+        Drag(0, -60, 20);
+        Run("wait 4");
+        Assert.Equal(new[] { Common.IntToKey(8, 8), Common.IntToKey(9, 9) }, Dealer.blockHT.Keys.Cast<int>().OrderBy(k => k));
+    }
+
     static string Snapshot()
     {
         var _s = Dealer.blockHT.Keys.Cast<int>().OrderBy(k => k)

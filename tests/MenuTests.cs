@@ -73,6 +73,7 @@ public class MenuTests : GameTest
         Assert.False(stars[2].enabled);
         Assert.Null(stars[2].sprite);
         Assert.Equal(saved, Find<Button>("Continue", "StageSelectCanvas") != null);
+        Assert.Equal(saved, Find<Button>("Continue", "MenuCanvas") != null);
     }
 
     [Fact]
