@@ -46,7 +46,7 @@ public static class Player
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    /// <summary>A button is shown when it is active and no canvas above it is disabled.</summary>
+    /// <summary>A button or graphic is shown when it is active and no canvas above it is disabled.</summary>
     static bool Shown(Component c)
     {
         for (Transform t = c.transform; t != null; t = t.parent)
