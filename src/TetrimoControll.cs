@@ -135,11 +135,10 @@ public class TetrimoControll : MonoBehaviour
             _rotation = Common.NextRotation(mControlledTetrimoInfo.Rotation);
         }
         // A random shape overrides the rotation chosen above with the gravity direction.
-        // Random.Range with ints excludes 6, so shapes 0 to 5 are drawn.
         if (_isRandomShape == true)
         {
             _rotation = (int)GameDealer.Get.GravityDirection;
-            _shape = (DefTetrimo.TETRIO)(UnityEngine.Random.Range(0, 6));
+            _shape = (DefTetrimo.TETRIO)(UnityEngine.Random.Range(0, 7));
         }
 
         SpawnTetrimo(_shape, _rotation);

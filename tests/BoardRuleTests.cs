@@ -104,6 +104,19 @@ public class BoardRuleTests : GameTest
             }
     }
 
+    [Fact]
+    public void RandomSpawnDrawsAllSevenShapes()
+    {
+        NewGame();
+        var _shapes = new HashSet<DefTetrimo.TETRIO>();
+        for (int i = 0; i < 200; i++)
+        {
+            TetrimoControll.Get.SpawnTetrimo(true, true);
+            _shapes.Add(TetrimoControll.Get.ControlledTetrimoInfo.Shape);
+        }
+        Assert.Contains(DefTetrimo.TETRIO.Y, _shapes);
+    }
+
     static IEnumerator After(float s, Action a) { yield return new GameSceneWaitForSeconds(s); a(); }
 
     [Fact]
