@@ -318,7 +318,7 @@ public class TetrimoControll : MonoBehaviour
                 Vector3 _blockMovedPosition;
                 Vector3 _controlledNextPosition = (Vector3)Gravity_.NextPosition(GameDealer.Get.GravityDirection);
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < _willBlockPositions.Length; i++)
                 {
                     _blockMovedPosition = _willBlockPositions[i] + _controlledNextPosition; // 딜레이 후 테트리모 자리
 
@@ -394,7 +394,9 @@ public class TetrimoControll : MonoBehaviour
             return;
         }
         
-        TetrioMove((float)_deltaPos * Common.Vector2To3(Gravity_.NextPosition(GameDealer.Get.GravityDirection)), out TETRIMO_MOVE_RESULT _result);
+        // The kick moves the piece straight to the offset checked above for the turned shape;
+        // the unturned shape may not fit there.
+        mControlledTetrimoInfo.Gobj.transform.position += (float)_deltaPos * Common.Vector2To3(Gravity_.NextPosition(GameDealer.Get.GravityDirection));
         // A kicked rotation resets the fall timer so the piece does not drop again at once.
         if(_deltaPos > 0)
         {

@@ -13,6 +13,7 @@ public class TutorialBlock: MonoBehaviour {
 
 	public void InitEffect()
 	{
+		StopAllCoroutines ();
 		transform.localScale = new Vector3 ( 1.0f, 1.0f, 1.0f );
 	}
 

@@ -69,6 +69,18 @@ public class EndlessTests : GameTest
     }
 
     [Fact]
+    public void KickedRotationPastABlockStaysOnBoard()
+    {
+        // T, flat side up at the top edge; turning it needs a kick down, which the unturned T
+        // could not take past the block under its right end.
+        Save(0, 1, 2, 0, (1, 8, 1));
+        Start();
+        Run("click Continue", "wait 0.1", "press 540 960", "release");
+        Assert.Equal(3, Piece.Rotation);
+        Assert.Equal(Dealer.Center + new Vector3(0, 8, 0), At);
+    }
+
+    [Fact]
     public void FullSquareClearsScoresAndSparesShield()
     {
         // O piece over a 3x3 at the bottom missing (0,-7) and (1,-7); its centre is heavy-shielded.
