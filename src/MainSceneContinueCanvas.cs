@@ -34,6 +34,8 @@ public class MainSceneContinueCanvas : MonoBehaviour {
     public static void SetActive(bool _value)
     {
         instance.mCanvas.enabled = _value;
+        // A grow-in still running from an earlier open is stopped so only one writes the scale.
+        instance.StopAllCoroutines();
 
         if (_value)
             instance.StartCoroutine(instance.SetActiveCo());
