@@ -388,7 +388,7 @@ public class GameDealer : MonoBehaviour
             // When only a shape is missing, the given rotation is kept; when the rotation is
             // missing, the gravity after the current one is used. The shape is then random from
             // seven kinds.
-            int _gravity = (int)(_rotation == -1 ? Gravity_.NextGravity(mGravityDirection) : (Gravity_.DIRECTION)_rotation);
+            int _gravity = _rotation == -1 ? (int)Gravity_.NextGravity(mGravityDirection) : _rotation;
             _neo = new TetrimoInfo("NextTetrimo", (DefTetrimo.TETRIO)Random.Range(0, 7), _gravity);
         }
         else
@@ -787,7 +787,7 @@ public class GameDealer : MonoBehaviour
         SuperScene.SaveStageResult(myLvInfo.GetLvInfo.GetName, myLvInfo.GetStageResult);
 
         // 상태 저장 파일 초기화
-        SuperScene.InitBlockInBoard(9);
+        SuperScene.InitBlockInBoard(BoardWidth);
 
         // 업데이트 디구루만
         StopCoroutine(FallUpdateCo);
@@ -817,7 +817,7 @@ public class GameDealer : MonoBehaviour
     IEnumerator GameOverCo(List<Vector3> _cause)
     {
         // 상태 저장 파일 초기화
-        SuperScene.InitBlockInBoard(9);
+        SuperScene.InitBlockInBoard(BoardWidth);
 
         // 베스트 점수
         mPlayerInfo.BestScore();
@@ -948,10 +948,9 @@ public class GameDealer : MonoBehaviour
             Block element = item.Value as Block;
             if (element != null)
             {
-                Block _element = element as Block;
                 // Each block gets a delay 0.025 seconds larger than the previous one; with 9
                 // blocks the last starts at 0.225 seconds.
-                if (_element.Eliminated(effectDelay += delayPerBlock))
+                if (element.Eliminated(effectDelay += delayPerBlock))
                 {
                     // A block leaves blockHT only when Eliminated reports true, so a shielded
                     // block that survives keeps its cell.

@@ -98,7 +98,7 @@ public struct MyLvInfo
                 _starTun = GetLvInfo.GetStar2;
                 // Fraction of the way from Star3 to Star2, e.g. Star3 10, Star2 20, turn 15 gives
                 // 0.5.
-                _value = (turn - (float)GetLvInfo.GetStar3) / (_starTun - (float)GetLvInfo.GetStar3);
+                _value = (turn - (float)GetLvInfo.GetStar3) / (_starTun - GetLvInfo.GetStar3);
                 break;
             case SuperScene.STAGE_RESULT.CLEAR_3:
                 _starTun = GetLvInfo.GetStar3;

@@ -207,7 +207,7 @@ public class SelectCanvsManager : MonoBehaviour
         if (_isNext)
         {
             // With 45 stages, 45/20 = 2.25, so pages 0 to 2 are allowed.
-            if (curPage + 1 < (float)length / (float)(line * room))
+            if (curPage + 1 < (float)length / (line * room))
                 num = 1;
         }
         else

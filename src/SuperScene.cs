@@ -406,9 +406,7 @@ public class SuperScene : MonoBehaviour
 
     public static int GetHighScore()
     {
-        int _answer = PlayerPrefs.GetInt("HighScore", 0);
-
-        return _answer;
+        return PlayerPrefs.GetInt("HighScore", 0);
     }
     /// <summary>
     /// Writes only on a strictly higher score; returns true when a new record was stored.

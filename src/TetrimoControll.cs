@@ -316,7 +316,7 @@ public class TetrimoControll : MonoBehaviour
             else
             {
                 Vector3 _blockMovedPosition;
-                Vector3 _controlledNextPosition = (Vector3)Gravity_.NextPosition(GameDealer.Get.GravityDirection);
+                Vector3 _controlledNextPosition = Gravity_.NextPosition(GameDealer.Get.GravityDirection);
 
                 for (int i = 0; i < _willBlockPositions.Length; i++)
                 {
@@ -396,7 +396,7 @@ public class TetrimoControll : MonoBehaviour
         
         // The kick moves the piece straight to the offset checked above for the turned shape;
         // the unturned shape may not fit there.
-        mControlledTetrimoInfo.Gobj.transform.position += (float)_deltaPos * Common.Vector2To3(Gravity_.NextPosition(GameDealer.Get.GravityDirection));
+        mControlledTetrimoInfo.Gobj.transform.position += _deltaPos * Common.Vector2To3(Gravity_.NextPosition(GameDealer.Get.GravityDirection));
         // A kicked rotation resets the fall timer so the piece does not drop again at once.
         if(_deltaPos > 0)
         {

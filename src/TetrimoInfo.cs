@@ -27,7 +27,7 @@ public class TetrimoInfo
 
 	public Vector2			GetBlockLocalPosition( int _index )
 	{
-		return (Vector2)( mBlocks[_index].transform.localPosition + mGobj.transform.localPosition );
+		return mBlocks[_index].transform.localPosition + mGobj.transform.localPosition;
 	}
 
 	public TetrimoInfo		Next{
